@@ -1,0 +1,22 @@
+/*
+ * Escape quits, and any other key press loads the Main scene; Escape is checked first because it
+ * also sets anyKeyDown.
+ */
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class TransitionScreen : MonoBehaviour
+{
+    private void Update()
+    {
+        if (UnityEngine.Input.GetKeyDown(KeyCode.Escape))
+        {
+            Application.Quit();
+        }
+        else if (UnityEngine.Input.anyKeyDown)
+        {
+            SceneManager.LoadScene("Main");
+        }
+    }
+}
