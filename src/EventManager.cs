@@ -656,13 +656,13 @@ public class EventManager : MonoBehaviour
     {
         if(allViewing){
             allViewing=false;
-            eyeOn.SetActive(true);
-            eyeOff.SetActive(false);
+            eyeOn.SetActive(false);
+            eyeOff.SetActive(true);
         }
         else{
             allViewing=true;
-            eyeOff.SetActive(true);
-            eyeOn.SetActive(false);
+            eyeOff.SetActive(false);
+            eyeOn.SetActive(true);
         }
     }
 
