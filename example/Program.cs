@@ -46,7 +46,7 @@ public static class ScenePlayer
                     Engine.PlayFrame();
                     break;
                 case "key" when words.Length > 1:
-                    if (words.Skip(1).All(n => Enum.TryParse(n, out KeyCode _)))
+                    if (words.Skip(1).All(Enum.GetNames<KeyCode>().Contains))
                         Engine.PlayFrame(words.Skip(1).Select(Enum.Parse<KeyCode>).ToArray());
                     else
                         Console.WriteLine("unknown key in: " + line);
