@@ -928,7 +928,7 @@ public class EventManager : MonoBehaviour
     {
         if (float.TryParse(input, out float result))
         {
-            result = Mathf.Clamp(result, -180f, 180f); // Clamp to [-180, 180]
+            result = Mathf.DeltaAngle(0f, result); // Wrap to [-180, 180]
             Vector3 currentRot = cam.transform.eulerAngles;
             currentRot.x = result;
             cam.transform.eulerAngles = currentRot;
@@ -939,7 +939,7 @@ public class EventManager : MonoBehaviour
     {
         if (float.TryParse(input, out float result))
         {
-            result = Mathf.Clamp(result, -180f, 180f); // Clamp to [-180, 180]
+            result = Mathf.DeltaAngle(0f, result); // Wrap to [-180, 180]
             Vector3 currentRot = cam.transform.eulerAngles;
             currentRot.y = result;
             cam.transform.eulerAngles = currentRot;
@@ -950,7 +950,7 @@ public class EventManager : MonoBehaviour
     {
         if (float.TryParse(input, out float result))
         {
-            result = Mathf.Clamp(result, -180f, 180f); // Clamp to [-180, 180]
+            result = Mathf.DeltaAngle(0f, result); // Wrap to [-180, 180]
             Vector3 currentRot = cam.transform.eulerAngles;
             currentRot.z = result;
             cam.transform.eulerAngles = currentRot;
@@ -984,6 +984,13 @@ public class EventManager : MonoBehaviour
                 float tempWVel = hb.wVel;
                 float tempWAccel = hb.wAccel;
                 float tempWJerk = hb.wJerk;
+                int axis = "xyz".IndexOf(input);
+                for (int i = 0; i < 12; i += 4) // the values held while paused swap too
+                {
+                    float held = hb.tmpHolders[i + axis];
+                    hb.tmpHolders[i + axis] = hb.tmpHolders[i + 3];
+                    hb.tmpHolders[i + 3] = held;
+                }
 
                 if (input == 'x')
                 {

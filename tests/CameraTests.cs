@@ -39,6 +39,8 @@ public class CameraTests
         Assert.Equal(3f, Play.Manager.wAxisLoc);
         Play.Run("type XRot 15");
         Play.Near(15f, Play.Camera.eulerAngles.x);
+        Play.Run("type YRot 270");
+        Play.Near(270f, Play.Camera.eulerAngles.y);
 
         HyperBall[] balls = Play.Balls;
         float[] xs = balls.Select(b => b.transform.position.x).ToArray();
@@ -51,5 +53,11 @@ public class CameraTests
             Assert.Equal(ws[i], balls[i].transform.position.x);
             Assert.Equal(wVels[i], balls[i].xVel);
         }
+
+        float[] yVels = balls.Select(b => b.yVel).ToArray();
+        wVels = balls.Select(b => b.wVel).ToArray();
+        Play.Run("click Pause", "type WRot y", "click UnPause");
+        for (int i = 0; i < balls.Length; i++)
+            Assert.Equal((wVels[i], yVels[i]), (balls[i].yVel, balls[i].wVel));
     }
 }

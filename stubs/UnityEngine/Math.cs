@@ -218,6 +218,15 @@ namespace UnityEngine
             t -= MathF.Floor(t / (length * 2)) * length * 2;
             return length - MathF.Abs(t - length);
         }
+
+        /// <summary>
+        /// The shortest turn, in degrees, from current to target.
+        /// </summary>
+        public static float DeltaAngle(float current, float target)
+        {
+            float delta = (target - current) % 360f;
+            return delta > 180f ? delta - 360f : delta < -180f ? delta + 360f : delta;
+        }
     }
 
     public static class Random
