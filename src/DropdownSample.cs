@@ -2,7 +2,6 @@
  * On a button click, shows the values of both dropdowns. Only the placeholder dropdown is checked:
  * a value of -1 or lower shows the error text instead.
  */
-using System.Runtime.CompilerServices;
 using TMPro;
 using UnityEngine;
 

@@ -7,7 +7,6 @@
  * through tmpHolders, and CollideWithOtherBall compares fourDPosition between two balls.
  */
 using System;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 public class HyperBall : MonoBehaviour
@@ -263,9 +262,5 @@ public class HyperBall : MonoBehaviour
         yJerk = jerk * fourDVectors.y;
         zJerk = jerk * fourDVectors.z;
         wJerk = jerk * fourDVectors.w;
-    }
-
-    public HyperBall()
-    {
     }
 }

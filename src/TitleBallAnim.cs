@@ -3,7 +3,6 @@
  * ping-pongs on a cycle set by duration. Meanwhile its position ping-pongs between positionOne and
  * positionTwo on duration2.
  */
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 public class TitleBallAnim : MonoBehaviour

@@ -2,7 +2,6 @@
  * Escape quits, and any other key press loads the Main scene; Escape is checked first because it
  * also sets anyKeyDown.
  */
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -10,11 +9,11 @@ public class TransitionScreen : MonoBehaviour
 {
     private void Update()
     {
-        if (UnityEngine.Input.GetKeyDown(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             Application.Quit();
         }
-        else if (UnityEngine.Input.anyKeyDown)
+        else if (Input.anyKeyDown)
         {
             SceneManager.LoadScene("Main");
         }
