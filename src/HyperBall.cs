@@ -249,18 +249,18 @@ public class HyperBall : MonoBehaviour
     public void StartMovement(float speed, float accel, float jerk)
     {
         start = true;
-        FourDVector fourDVectors = new FourDVector();
-        xVel = speed * fourDVectors.x;
-        yVel = speed * fourDVectors.y;
-        zVel = speed * fourDVectors.z;
-        wVel = speed * fourDVectors.w;
-        xAccel = accel * fourDVectors.x;
-        yAccel = accel * fourDVectors.y;
-        zAccel = accel * fourDVectors.z;
-        wAccel = accel * fourDVectors.w;
-        xJerk = jerk * fourDVectors.x;
-        yJerk = jerk * fourDVectors.y;
-        zJerk = jerk * fourDVectors.z;
-        wJerk = jerk * fourDVectors.w;
+        FourDVector direction = new FourDVector();
+        xVel = speed * direction.x;
+        yVel = speed * direction.y;
+        zVel = speed * direction.z;
+        wVel = speed * direction.w;
+        xAccel = accel * direction.x;
+        yAccel = accel * direction.y;
+        zAccel = accel * direction.z;
+        wAccel = accel * direction.w;
+        xJerk = jerk * direction.x;
+        yJerk = jerk * direction.y;
+        zJerk = jerk * direction.z;
+        wJerk = jerk * direction.w;
     }
 }
