@@ -383,8 +383,8 @@ public class EventManager : MonoBehaviour
         // maximum travel distance per step
         float maxTravelDist;
         maxTravelDist = (tesseractSideLength/20f) > (ballRadius/4f) ? (ballRadius/4f) : (tesseractSideLength/20f);
-        float thing = 2 * (ballRadius + maxTravelDist);
-        float spacesInTesseract =  Mathf.Floor(tesseractSideLength/thing);
+        float ballSpacing = 2 * (ballRadius + maxTravelDist);
+        float spacesInTesseract =  Mathf.Floor(tesseractSideLength/ballSpacing);
         float maxBallCount = Mathf.Pow(spacesInTesseract, 4f);
 
         // error detection
@@ -570,7 +570,7 @@ public class EventManager : MonoBehaviour
                 {
                     float alpha = 1f - absDistance / epsilon;
                     //normalize distance around 0 for clamping colors
-                    float normalizedDistance = 0.5f + 0.5f * (distance/(stepSize*4)); // maps to [0, 1]
+                    float normalizedDistance = 0.5f + 0.5f * (distance/epsilon); // maps to [0, 1]
                     material.color = new Color(normalizedDistance, normalizedDistance, normalizedDistance, alpha);
                 }
                 else
